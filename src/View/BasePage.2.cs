@@ -1,0 +1,11 @@
+using Xamarin.Essentials;
+using Xamarin.Forms;
+
+namespace FlueApp.View {
+    /// <summary>
+    /// Shared base for the app's pages; currently adds nothing to ContentPage.
+    /// </summary>
+    public class BasePage : ContentPage {
+        
+    }
+}

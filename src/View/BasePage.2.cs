@@ -5,7 +5,7 @@ namespace FlueApp.View {
     /// <summary>
     /// Shared base for the app's pages; currently adds nothing to ContentPage.
     /// </summary>
-    public class BasePage : ContentPage {
+    public partial class BasePage : ContentPage {
         
     }
 }

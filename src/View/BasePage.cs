@@ -2,7 +2,7 @@ using Xamarin.Forms;
 
 namespace FlueApp.View
 {
-    public abstract class BasePage : ContentPage
+    public abstract partial class BasePage : ContentPage
     {
         public BasePage()
         {

@@ -6,7 +6,6 @@ using Xamarin.Forms.Xaml;
 
 namespace FlueApp.View {
     [XamlCompilation(XamlCompilationOptions.Compile)]
-    [XamlFilePath("View\\SelectionPage.xaml")]
     public partial class SelectionPage : BasePage {
         private Command<string> _command;
         public SelectionPage(ObservableCollection<SelectionModel> items, Command<string> command) {

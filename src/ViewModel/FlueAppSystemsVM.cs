@@ -88,11 +88,14 @@ namespace FlueApp.ViewModel
             finally
             {
                 IsBusy = false;
+                OnPropertyChanged("SystemsLoaded");
             }
         }
         #endregion
 
         #region Properties
+
+        public bool SystemsLoaded => Systems.Count > 0;
 
         /// <summary>
         /// Each read creates a new Command instance.

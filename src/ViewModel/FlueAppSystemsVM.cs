@@ -461,11 +461,12 @@ namespace FlueApp.ViewModel
                 }
             }
 
-            // The header maps each horizontal length to its minimum STL, parsed with the invariant
-            // culture so that "1.5" reads the same in every language. A header that doesn't parse
-            // becomes 99, which no entry in STLs reaches, so the STL check then fails.
+            // The header maps each horizontal length to its minimum STL ("-1" for none), parsed
+            // with its sign and the invariant culture so that "1.5" reads the same in every
+            // language. A header that doesn't parse becomes 99, which no entry in STLs reaches, so
+            // the STL check then fails.
             if (double.TryParse(systemTableHeader[TotalHorizontalLength],
-                    NumberStyles.AllowDecimalPoint, CultureInfo.InvariantCulture, out var stl))
+                    NumberStyles.AllowDecimalPoint | NumberStyles.AllowLeadingSign, CultureInfo.InvariantCulture, out var stl))
             {
                 result.STL = stl;
             }

@@ -33,19 +33,39 @@ namespace FlueApp.Tests
         }
 
         /// <summary>
-        /// Activates the control shown as "[N] name" (typing text into it when given).
+        /// Activates the control shown as "[N] name" (any name when null), the first one after
+        /// the text "after".
         /// </summary>
-        public string Tap(string name, string text = null)
+        public string Tap(string name, string after = null)
         {
-            var match = Regex.Match(Text, @"\[(\d+)\] \*?" + Regex.Escape(name) + @"(?=\*|  | \(disabled\)|\r?$)", RegexOptions.Multiline);
-            Assert.True(match.Success, $"No control {name} on:\n{Text}");
-            Screen.Command(match.Groups[1].Value + (text == null ? "" : " " + text));
-            return Text = Screen.Show();
+            return Run(Find(name == null ? "" : Regex.Escape(name) + @"(?=\*|  | \(disabled\)|\r?$)", after));
+        }
+
+        /// <summary>
+        /// Types the text into the first entry after the label.
+        /// </summary>
+        public string Type(string label, string text)
+        {
+            return Run(Find("entry:", label) + " " + text);
         }
 
         public string Back()
         {
-            Screen.Command("back");
+            return Run("back");
+        }
+
+        string Find(string pattern, string after)
+        {
+            var start = after == null ? 0 : Text.IndexOf(after);
+            Assert.True(start >= 0, $"No {after} on:\n{Text}");
+            var match = new Regex(@"\[(\d+)\] \*?" + pattern, RegexOptions.Multiline).Match(Text, start);
+            Assert.True(match.Success, $"No control {pattern} after {after} on:\n{Text}");
+            return match.Groups[1].Value;
+        }
+
+        string Run(string command)
+        {
+            Screen.Command(command);
             return Text = Screen.Show();
         }
     }

@@ -1,8 +1,7 @@
-using System.Linq;
-using System.Text.RegularExpressions;
 using FlueApp.Helpers;
 using PinchGesture;
 using Xunit;
+using static FlueApp.Tests.Phone;
 
 namespace FlueApp.Tests
 {
@@ -12,61 +11,6 @@ namespace FlueApp.Tests
     /// </summary>
     public class CalculationTests
     {
-        const string STL = "Start length (STL)", TVH = "Total vertical height (TVH)", THL = "Total horizontal length (THL)";
-        const string Stl01 = "Start length up to 0.5 m [STL = 0.1]";
-
-        /// <summary>
-        /// A fresh start, reset, then the given fireplace (from all systems), STL, TVH and
-        /// horizontal flue chosen on their pages.
-        /// </summary>
-        static Phone Start(string fireplace = null, string stl = null, string tvh = null, string horizontalFlue = null)
-        {
-            var phone = new Phone();
-            phone.Tap("ResetButton.png");
-            if (fireplace != null)
-            {
-                phone.Tap("switch: off");
-                phone.Tap("Select");
-                phone.Tap(fireplace);
-            }
-            if (stl != null)
-            {
-                phone.Tap(null, STL);
-                phone.Tap(stl);
-            }
-            if (tvh != null)
-            {
-                phone.Tap(null, TVH);
-                phone.Tap(tvh);
-            }
-            if (horizontalFlue != null)
-            {
-                phone.Tap(null, THL);
-                Pick(phone, "Horizontal flue (m)", horizontalFlue);
-                phone.Back();
-            }
-            return phone;
-        }
-
-        static void Pick(Phone phone, string label, string value)
-        {
-            phone.Tap(null, label);
-            phone.Tap(value);
-        }
-
-        static string[] Rows(string screen)
-        {
-            return Regex.Matches(screen, @"^\[\d+\] (.*?)\r?$", RegexOptions.Multiline).Select(m => m.Groups[1].Value).ToArray();
-        }
-
-        /// <summary>
-        /// The text of the first control after the label.
-        /// </summary>
-        static string Shown(string screen, string label)
-        {
-            return Regex.Match(screen.Substring(screen.IndexOf(label)), @"\[\d+\] (.*?)\r?$", RegexOptions.Multiline).Groups[1].Value;
-        }
-
         [Fact]
         public void FireplaceListHoldsTheInProductionSystemsOrAllWithTheSwitch()
         {

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Text.RegularExpressions;
 using Host;
@@ -14,6 +15,9 @@ namespace FlueApp.Tests
     /// </summary>
     public class Phone
     {
+        public const string STL = "Start length (STL)", TVH = "Total vertical height (TVH)", THL = "Total horizontal length (THL)";
+        public const string Stl01 = "Start length up to 0.5 m [STL = 0.1]";
+
         public Screen Screen { get; }
         public string Text { get; private set; }
 
@@ -67,6 +71,58 @@ namespace FlueApp.Tests
         {
             Screen.Command(command);
             return Text = Screen.Show();
+        }
+
+        /// <summary>
+        /// A fresh start, reset, then the given fireplace (from all systems), STL, TVH and
+        /// horizontal flue chosen on their pages.
+        /// </summary>
+        public static Phone Start(string fireplace = null, string stl = null, string tvh = null, string horizontalFlue = null)
+        {
+            var phone = new Phone();
+            phone.Tap("ResetButton.png");
+            if (fireplace != null)
+            {
+                phone.Tap("switch: off");
+                phone.Tap("Select");
+                phone.Tap(fireplace);
+            }
+            if (stl != null)
+            {
+                phone.Tap(null, STL);
+                phone.Tap(stl);
+            }
+            if (tvh != null)
+            {
+                phone.Tap(null, TVH);
+                phone.Tap(tvh);
+            }
+            if (horizontalFlue != null)
+            {
+                phone.Tap(null, THL);
+                Pick(phone, "Horizontal flue (m)", horizontalFlue);
+                phone.Back();
+            }
+            return phone;
+        }
+
+        public static void Pick(Phone phone, string label, string value)
+        {
+            phone.Tap(null, label);
+            phone.Tap(value);
+        }
+
+        public static string[] Rows(string screen)
+        {
+            return Regex.Matches(screen, @"^\[\d+\] (.*?)\r?$", RegexOptions.Multiline).Select(m => m.Groups[1].Value).ToArray();
+        }
+
+        /// <summary>
+        /// The text of the first control after the label.
+        /// </summary>
+        public static string Shown(string screen, string label)
+        {
+            return Regex.Match(screen.Substring(screen.IndexOf(label)), @"\[\d+\] (.*?)\r?$", RegexOptions.Multiline).Groups[1].Value;
         }
     }
 }

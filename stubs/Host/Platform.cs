@@ -70,20 +70,26 @@ namespace Host
 
     /// <summary>
     /// Keeps Application.Properties (text values) in a JSON file under LocalApplicationData.
+    /// The app also saves from background tasks, so reads and writes take turns.
     /// </summary>
     class PropertiesFile : IDeserializer
     {
+        static readonly object FileLock = new object();
+
         static string FilePath => Path.Combine(Environment.GetFolderPath(
             Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "FlueApp.properties.json");
 
         public Task<IDictionary<string, object>> DeserializePropertiesAsync()
         {
             var properties = new Dictionary<string, object>();
-            if (File.Exists(FilePath))
+            lock (FileLock)
             {
-                foreach (var entry in JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(FilePath)))
+                if (File.Exists(FilePath))
                 {
-                    properties[entry.Key] = entry.Value;
+                    foreach (var entry in JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(FilePath)))
+                    {
+                        properties[entry.Key] = entry.Value;
+                    }
                 }
             }
             return Task.FromResult<IDictionary<string, object>>(properties);
@@ -91,12 +97,15 @@ namespace Host
 
         public Task SerializePropertiesAsync(IDictionary<string, object> properties)
         {
-            var values = new Dictionary<string, string>();
-            foreach (var entry in properties)
+            lock (FileLock)
             {
-                values[entry.Key] = entry.Value?.ToString();
+                var values = new Dictionary<string, string>();
+                foreach (var entry in properties)
+                {
+                    values[entry.Key] = entry.Value?.ToString();
+                }
+                File.WriteAllText(FilePath, JsonSerializer.Serialize(values));
             }
-            File.WriteAllText(FilePath, JsonSerializer.Serialize(values));
             return Task.CompletedTask;
         }
     }

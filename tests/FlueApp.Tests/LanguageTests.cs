@@ -40,6 +40,7 @@ namespace FlueApp.Tests
             finally
             {
                 App.FlueAppSystem.CultureName = FlueAppSystemsVM.DefaultCultureName;
+                Application.Current.SavePropertiesAsync().Wait();
             }
         }
 

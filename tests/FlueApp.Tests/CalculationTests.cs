@@ -129,7 +129,7 @@ namespace FlueApp.Tests
             phone.Back();
             Assert.Equal(new[] { "Model 60", "Model 90 Corner" }, Rows(phone.Tap("Pipe 100/150")));
             phone.Back();
-            Assert.Equal(new[] { "Model 60", "Model 75", "Model 90 Corner" }, Rows(phone.Tap("Pipe 130/200")));
+            Assert.Equal(new[] { "Model 60", "Model 75" }, Rows(phone.Tap("Pipe 130/200")));
             var main = phone.Tap("Model 75");
 
             Assert.Equal("Model 75", Shown(main, "switch: "));

@@ -58,9 +58,8 @@ namespace FlueApp.View
                 return;
             }
 
-            // EmailStoredSystem runs without await; a false result shows the not-sent alert,
-            // success shows nothing here.
-            var sentEmail = storeVm.EmailStoredSystem();
+            // A false result shows the not-sent alert, success shows nothing here.
+            var sentEmail = await storeVm.EmailStoredSystem();
             if (!sentEmail)
                 await DisplayAlert(AppResources.Failure, AppResources.EmailNotSentError, AppResources.Ok);
         }

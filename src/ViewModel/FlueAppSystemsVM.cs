@@ -431,11 +431,10 @@ namespace FlueApp.ViewModel
 
             // Looks up the row for SelectedTVH, then the cell for TotalHorizontalLength, and
             // splits it on '.'. For example, a cell "3.12" gives restrictor 3 and hint id 12. If
-            // either key is missing, FirstOrDefault yields a default pair whose Value is null, so
-            // the chained call throws.
-            var table = systemTable.FirstOrDefault(x => x.Key == SelectedTVH)
-                .Value.FirstOrDefault(x => x.Key == TotalHorizontalLength)
-                .Value.Split('.');
+            // either key is missing, the cell reads as "x", an impossible combination.
+            var table = (systemTable.FirstOrDefault(x => x.Key == SelectedTVH)
+                .Value?.FirstOrDefault(x => x.Key == TotalHorizontalLength)
+                .Value ?? "x").Split('.');
 
             // The combination counts as valid only when the part before the dot parses as an
             // integer. Any other cell text marks it invalid, and the restrictor value shows as
@@ -463,9 +462,9 @@ namespace FlueApp.ViewModel
 
             // The header maps each horizontal length to its minimum STL ("-1" for none), parsed
             // with its sign and the invariant culture so that "1.5" reads the same in every
-            // language. A header that doesn't parse becomes 99, which no entry in STLs reaches, so
-            // the STL check then fails.
-            if (double.TryParse(systemTableHeader[TotalHorizontalLength],
+            // language. A header that is missing or doesn't parse becomes 99, which no entry in
+            // STLs reaches, so the STL check then fails.
+            if (double.TryParse(systemTableHeader.FirstOrDefault(x => x.Key == TotalHorizontalLength).Value,
                     NumberStyles.AllowDecimalPoint | NumberStyles.AllowLeadingSign, CultureInfo.InvariantCulture, out var stl))
             {
                 result.STL = stl;

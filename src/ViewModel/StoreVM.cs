@@ -99,6 +99,7 @@ namespace FlueApp.ViewModel
 
             // Notices are raised only after every field is set, so each binding reads the finished
             // model.
+            OnPropertyChanged(nameof(Title));
             OnPropertyChanged(nameof(CustomerName));
             OnPropertyChanged(nameof(CustomerEmail));
             OnPropertyChanged(nameof(PurchaseNumber));
@@ -214,9 +215,9 @@ namespace FlueApp.ViewModel
         /// <summary>
         /// Builds a plain-text summary with sections for input, results, customer, dealer and
         /// version, then opens the mail composer addressed to the dealer e-mail. Returns false if
-        /// building the text throws.
+        /// building the text or composing the mail throws.
         /// </summary>
-        internal bool EmailStoredSystem()
+        internal async System.Threading.Tasks.Task<bool> EmailStoredSystem()
         {
             try
             {
@@ -300,7 +301,7 @@ namespace FlueApp.ViewModel
                 body += string.Format("{0} {1}{2}", DeviceInfo.Platform, DeviceInfo.VersionString, Enter);
 
                 body += Enter;
-                Email.ComposeAsync(subject, body, App.FlueAppSystem.DealerInfo.DealerEmail);
+                await Email.ComposeAsync(subject, body, App.FlueAppSystem.DealerInfo.DealerEmail);
             }
             catch (Exception)
             {

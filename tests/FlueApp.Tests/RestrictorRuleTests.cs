@@ -72,6 +72,22 @@ namespace FlueApp.Tests
         }
 
         [Fact]
+        public void HeightOrLengthWithoutATableEntryIsAnImpossibleCombination()
+        {
+            _vm.SelectedSystem = OneCell("2", "0.1");
+            _vm.SelectedHF = 1;
+            Assert.Equal("x", _vm.RestrictorValue100150);
+            Assert.Equal(AppResources.RemarkCombNotPossible, _vm.Remark100150);
+
+            _vm.SelectedHF = 0;
+            _vm.SelectedTVH = 1;
+            Assert.False(_vm.IsValidThvtvh130200);
+            _vm.Systems.Clear();
+            _vm.Systems.Add(_vm.SelectedSystem);
+            Assert.Empty(_vm.GetMatchingFireplaces(FlueAppSystemsVM.PipeType.all));
+        }
+
+        [Fact]
         public void MatchingListsOnlyValidSystemsInProduction()
         {
             var inService = OneCell("1", "0.1", lifeCycle: 2);

@@ -85,37 +85,37 @@ namespace FlueApp
         /// </summary>
         internal static void Refresh()
         {
-            var TabPage = new TabbedPage
+            var tabPage = new TabbedPage
             {
                 BarBackgroundColor = Color.Black,
                 BarTextColor = Color.White,
                 Title = AppResources.HomeTitle
             };
-            TabPage.Children.Add(new MainPage
+            tabPage.Children.Add(new MainPage
             {
                 IconImageSource = Device.RuntimePlatform.Equals("Android") ? "ic_home_white_18pt_2x.png" :
                 Device.RuntimePlatform.Equals("iOS") || Device.RuntimePlatform.Equals("UWP") ? "HomeIcon.png" : "",
                 Title = Device.RuntimePlatform.Equals("UWP") ? AppResources.PageMain : ""
             });
-            TabPage.Children.Add(new Store
+            tabPage.Children.Add(new Store
             {
                 IconImageSource = Device.RuntimePlatform.Equals("Android") ? "ic_mail_white_18pt_2x.png" :
                 Device.RuntimePlatform.Equals("iOS") || Device.RuntimePlatform.Equals("UWP") ? "MailButton.png" : "",
                 Title = Device.RuntimePlatform.Equals("UWP") ? AppResources.PageStore : ""
             });
-            TabPage.Children.Add(new Stored
+            tabPage.Children.Add(new Stored
             {
                 IconImageSource = Device.RuntimePlatform.Equals("Android") ? "ic_folder_open_white_18dp.png" :
                 Device.RuntimePlatform.Equals("iOS") || Device.RuntimePlatform.Equals("UWP") ? "LoadSelectionButton.png" : "",
                 Title = Device.RuntimePlatform.Equals("UWP") ? AppResources.PageStored : ""
             });
-            TabPage.Children.Add(new Settings
+            tabPage.Children.Add(new Settings
             {
                 IconImageSource = Device.RuntimePlatform.Equals("Android") ? "ic_person_white_18dp.png" :
                 Device.RuntimePlatform.Equals("iOS") || Device.RuntimePlatform.Equals("UWP") ? "PersonIcon.png" : "",
                 Title = Device.RuntimePlatform.Equals("UWP") ? AppResources.PageSettings : ""
             });
-            TabPage.Children.Add(new AboutUs
+            tabPage.Children.Add(new AboutUs
             {
                 IconImageSource = Device.RuntimePlatform.Equals("Android") ? "ic_import_contacts_white_18dp.png" :
                 Device.RuntimePlatform.Equals("iOS") || Device.RuntimePlatform.Equals("UWP") ? "ContactsIcon.png" : "",
@@ -124,7 +124,7 @@ namespace FlueApp
 
             // The NavigationPage wrapper lets the tab pages push further pages. Its bar colours
             // match the tab bar.
-            Current.MainPage = new NavigationPage(TabPage)
+            Current.MainPage = new NavigationPage(tabPage)
             {
                 BarBackgroundColor = Color.Black,
                 BarTextColor = Color.White

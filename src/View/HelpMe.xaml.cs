@@ -14,7 +14,7 @@ namespace FlueApp.View
         /// </summary>
         public HelpMe()
         {
-            // Must run first, since slAboutUs is only assigned by InitializeComponent and every
+            // Must run first, since slHelp is only assigned by InitializeComponent and every
             // later Add would otherwise hit null.
             InitializeComponent();
 
@@ -33,7 +33,7 @@ namespace FlueApp.View
 
             // Android resource names are lowercase while iOS and UWP use a capital H; any other
             // platform gets an empty source and shows no picture.
-            slAboutUs.Children.Add(new Image()
+            slHelp.Children.Add(new Image()
                 {
                     HorizontalOptions = LayoutOptions.Start,
                     Source = Device.RuntimePlatform.Equals("Android")? "help1.png" : 
@@ -41,7 +41,7 @@ namespace FlueApp.View
                         "Help1.png" : ""
                 });
 
-            slAboutUs.Children.Add(new Image()
+            slHelp.Children.Add(new Image()
             {
                 HorizontalOptions = LayoutOptions.Start,
                 Source = Device.RuntimePlatform.Equals("Android") ? "help2.png" :
@@ -49,7 +49,7 @@ namespace FlueApp.View
                         "Help2.png" : ""
             });
 
-            slAboutUs.Children.Add(new Image()
+            slHelp.Children.Add(new Image()
             {
                 HorizontalOptions = LayoutOptions.Start,
                 Source = Device.RuntimePlatform.Equals("Android") ? "help3.png" :
@@ -62,14 +62,14 @@ namespace FlueApp.View
         {
             // Casting the resource to OnPlatform<string> and then to string picks the bold font
             // for the current platform; this throws if FontBaseBold is missing or of another type.
-            slAboutUs.Children.Add(new Label() { Text = title, 
+            slHelp.Children.Add(new Label() { Text = title, 
                 FontFamily = (string)(OnPlatform<string>)Application.Current.Resources["FontBaseBold"],
                 TextColor = Color.Black
                 
             });
 
             // The detail label is added right after its title, so the two always appear as a pair.
-            slAboutUs.Children.Add(new Label() { Text = detail, 
+            slHelp.Children.Add(new Label() { Text = detail, 
                 TextColor = Color.Black,
             });
         }

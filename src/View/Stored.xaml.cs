@@ -36,9 +36,9 @@ namespace FlueApp.View
             App.FlueAppSystem.SelectedFluePipes4530 = viewModel.StoredSystem.SelectedFluePipes4530;
             App.FlueAppSystem.SelectedHF = viewModel.StoredSystem.SelectedHF;
             App.FlueAppSystem.SelectedTVH = viewModel.StoredSystem.SelectedTVH;
-            App.FlueAppSystem.CostumerName = viewModel.StoredSystem.CustomerName;
-            App.FlueAppSystem.CostumerEmail = viewModel.StoredSystem.CustomerEmail;
-            App.FlueAppSystem.Purchasenumber = viewModel.StoredSystem.PurchaseNumber;
+            App.FlueAppSystem.CustomerName = viewModel.StoredSystem.CustomerName;
+            App.FlueAppSystem.CustomerEmail = viewModel.StoredSystem.CustomerEmail;
+            App.FlueAppSystem.PurchaseNumber = viewModel.StoredSystem.PurchaseNumber;
             App.FlueAppSystem.LifeCycle = viewModel.StoredSystem.LifeCycle;
             // The tab switch only happens when this page sits directly in a TabbedPage. Child 0 is
             // the design tab.

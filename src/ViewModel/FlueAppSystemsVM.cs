@@ -125,7 +125,7 @@ namespace FlueApp.ViewModel
 
         public Color THLValidColor => TotalHorizontalLength <= 15 ? Color.Gainsboro : Color.OrangeRed;
 
-        public string CostumerName
+        public string CustomerName
         {
             get
             {
@@ -138,7 +138,7 @@ namespace FlueApp.ViewModel
             set => _customerName = value;
         }
 
-        public string CostumerEmail
+        public string CustomerEmail
         {
             get
             {
@@ -150,7 +150,7 @@ namespace FlueApp.ViewModel
             }
             set => _customerEmail = value;
         }
-        public string Purchasenumber
+        public string PurchaseNumber
         {
             get
             {
@@ -226,18 +226,18 @@ namespace FlueApp.ViewModel
         #endregion
         #region Table1 - Pipe110150
 
-        public Color ColorValidThvtvh100150
+        public Color ColorValidTvhThl100150
         {
             get
             {
-                if (!IsValidThvtvh100150)
+                if (!IsValidTvhThl100150)
                 {
                     return Color.Red;
                 }
                 return Color.LimeGreen;
             }
         }
-        public bool IsValidThvtvh100150
+        public bool IsValidTvhThl100150
         {
             get
             {
@@ -304,12 +304,12 @@ namespace FlueApp.ViewModel
             ValidEmoji : InvalidEmoji;
         public string ValidStl100150 => IsValidStl100150 ? $"{ValidEmoji} STL" :
             $"{InvalidEmoji} STL";
-        public string ValidTvh100150 => IsValidThvtvh100150 ?
+        public string ValidTvh100150 => IsValidTvhThl100150 ?
            $"{ValidEmoji} TVH" : $"{InvalidEmoji} TVH";
         /// <summary>
         /// THL uses the same flag as TVH because the table only judges the pair of them together.
         /// </summary>
-        public string ValidThl100150 => IsValidThvtvh100150 ? $"{ValidEmoji} THL" :
+        public string ValidThl100150 => IsValidTvhThl100150 ? $"{ValidEmoji} THL" :
             $"{InvalidEmoji} THL";
 
         public string Remark100150
@@ -330,18 +330,18 @@ namespace FlueApp.ViewModel
 
         #endregion
         #region Table2 - Pipe130200
-        public Color ColorValidThvtvh130200
+        public Color ColorValidTvhThl130200
         {
             get
             {
-                if (!IsValidThvtvh130200)
+                if (!IsValidTvhThl130200)
                 {
                     return Color.Red;
                 }
                 return Color.LimeGreen;
             }
         }
-        public bool IsValidThvtvh130200
+        public bool IsValidTvhThl130200
         {
             get
             {
@@ -400,9 +400,9 @@ namespace FlueApp.ViewModel
             ValidEmoji : InvalidEmoji;
         public string ValidStl130200 => IsValidStl130200 ?
             $"{ValidEmoji} STL" : $"{InvalidEmoji} STL";
-        public string ValidTvh130200 => IsValidThvtvh130200 ?
+        public string ValidTvh130200 => IsValidTvhThl130200 ?
             $"{ValidEmoji} TVH" : $"{InvalidEmoji} TVH";
-        public string ValidThl130200 => IsValidThvtvh130200 ?
+        public string ValidThl130200 => IsValidTvhThl130200 ?
             $"{ValidEmoji} THL" : $"{InvalidEmoji} THL";
 
         public string Remark130200
@@ -432,14 +432,14 @@ namespace FlueApp.ViewModel
             // Looks up the row for SelectedTVH, then the cell for TotalHorizontalLength, and
             // splits it on '.'. For example, a cell "3.12" gives restrictor 3 and hint id 12. If
             // either key is missing, the cell reads as "x", an impossible combination.
-            var table = (systemTable.FirstOrDefault(x => x.Key == SelectedTVH)
+            var cellParts = (systemTable.FirstOrDefault(x => x.Key == SelectedTVH)
                 .Value?.FirstOrDefault(x => x.Key == TotalHorizontalLength)
                 .Value ?? "x").Split('.');
 
             // The combination counts as valid only when the part before the dot parses as an
             // integer. Any other cell text marks it invalid, and the restrictor value shows as
             // "x".
-            result.ValidCombinationTVHTHL = int.TryParse(table[0], out var restrictorValue);
+            result.ValidCombinationTVHTHL = int.TryParse(cellParts[0], out var restrictorValue);
 
             if (result.ValidCombinationTVHTHL)
             {
@@ -452,9 +452,9 @@ namespace FlueApp.ViewModel
 
             // A hint is read only when the cell has exactly one dot. An unknown hint id leaves
             // Hint null rather than failing.
-            if (table.Length == 2)
+            if (cellParts.Length == 2)
             {
-                if (int.TryParse(table[1], out hintId))
+                if (int.TryParse(cellParts[1], out hintId))
                 {
                     result.Hint = App.FlueAppSystem.HintsService.Hints.FirstOrDefault(x => x.Id == hintId)?.Name;
                 }

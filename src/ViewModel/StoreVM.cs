@@ -46,7 +46,7 @@ namespace FlueApp.ViewModel
             set
             {
                 _storedSystem.CustomerName = value;
-                App.FlueAppSystem.CostumerName = value;
+                App.FlueAppSystem.CustomerName = value;
             }
         }
 
@@ -57,7 +57,7 @@ namespace FlueApp.ViewModel
             set
             {
                 _storedSystem.CustomerEmail = value;
-                App.FlueAppSystem.CostumerEmail = value;
+                App.FlueAppSystem.CustomerEmail = value;
             }
         }
 
@@ -68,7 +68,7 @@ namespace FlueApp.ViewModel
             set
             {
                 _storedSystem.PurchaseNumber = value;
-                App.FlueAppSystem.Purchasenumber = value;
+                App.FlueAppSystem.PurchaseNumber = value;
             }
         }
 
@@ -92,9 +92,9 @@ namespace FlueApp.ViewModel
             _storedSystem.TotalHorizontalLengthText = App.FlueAppSystem.TotalHorizontalLengthText;
             // Assigning through the properties refreshes the stored copy and writes the same
             // values back to the shared state.
-            CustomerName = App.FlueAppSystem.CostumerName;
-            CustomerEmail = App.FlueAppSystem.CostumerEmail;
-            PurchaseNumber = App.FlueAppSystem.Purchasenumber;
+            CustomerName = App.FlueAppSystem.CustomerName;
+            CustomerEmail = App.FlueAppSystem.CustomerEmail;
+            PurchaseNumber = App.FlueAppSystem.PurchaseNumber;
             _storedSystem.LifeCycle = App.FlueAppSystem.SelectedSystem.ProductLifeCycle;
 
             // Notices are raised only after every field is set, so each binding reads the finished
@@ -158,7 +158,7 @@ namespace FlueApp.ViewModel
             {
                 while (!saved)
                 {
-                    bool SaveAfwards = false;
+                    bool saveAfterwards = false;
                     foreach (var x in systems)
                     {
                         // Entries below revision 1 are upgraded. An empty title falls back to the
@@ -169,21 +169,21 @@ namespace FlueApp.ViewModel
                             x.Title = string.IsNullOrEmpty(x.Title) ? x.Fireplace : x.Title;
                             x.CreationDate = string.IsNullOrEmpty(x.CreationDate) ? "-" : x.CreationDate;
                             x.StoredModelRev = 1;
-                            SaveAfwards = true;
+                            saveAfterwards = true;
                         }
                     }
-                    if (SaveAfwards)
+                    if (saveAfterwards)
                     {
                         await App.FlueAppSystem.StoredSystemStore.SaveSystemsAsync(systems);
                     }
 
                     // string.Equals is ordinal and case-sensitive, so titles that differ only in
                     // case count as distinct.
-                    var x1 = systems.FirstOrDefault(x => x.Title.Equals(newTitle));
+                    var sameTitle = systems.FirstOrDefault(x => x.Title.Equals(newTitle));
                     // Stored as text: two-digit day, month and year, then 24-hour time with no
                     // leading zero on the hour.
                     system.CreationDate = string.Format("{0:dd-MM-yy H:mm}", DateTime.Now);
-                    if (x1 == null)
+                    if (sameTitle == null)
                     {
                         system.Title = newTitle;
                         // The entry is added to a new list rather than to the returned collection.
@@ -255,8 +255,8 @@ namespace FlueApp.ViewModel
                     // other colour is reported as bad.
                     body += Enter + "100/150: " + (App.FlueAppSystem.ColorValidTotal100150 == Color.LimeGreen ? AppResources.Good : AppResources.Bad);
                     body += Enter + "STL: " + (App.FlueAppSystem.ColorValidStl100150 == Color.LimeGreen ? AppResources.Good : AppResources.Bad);
-                    body += Enter + "TVH: " + (App.FlueAppSystem.ColorValidThvtvh100150 == Color.LimeGreen ? AppResources.Good : AppResources.Bad);
-                    body += Enter + "THL: " + (App.FlueAppSystem.ColorValidThvtvh100150 == Color.LimeGreen ? AppResources.Good : AppResources.Bad);
+                    body += Enter + "TVH: " + (App.FlueAppSystem.ColorValidTvhThl100150 == Color.LimeGreen ? AppResources.Good : AppResources.Bad);
+                    body += Enter + "THL: " + (App.FlueAppSystem.ColorValidTvhThl100150 == Color.LimeGreen ? AppResources.Good : AppResources.Bad);
                     body += Enter;
                     body += AppResources.RestrictorSize + ": " + App.FlueAppSystem.RestrictorValue100150 + Enter;
                     body += AppResources.Hint + ": " + App.FlueAppSystem.ResultText100150 + Enter;
@@ -267,8 +267,8 @@ namespace FlueApp.ViewModel
                     // Same colour rule for the 130/200 block.
                     body += Enter + "130/200: " + (App.FlueAppSystem.ColorValidTotal130200 == Color.LimeGreen ? AppResources.Good : AppResources.Bad);
                     body += Enter + "STL: " + (App.FlueAppSystem.ColorValidStl130200 == Color.LimeGreen ? AppResources.Good : AppResources.Bad);
-                    body += Enter + "TVH: " + (App.FlueAppSystem.ColorValidThvtvh130200 == Color.LimeGreen ? AppResources.Good : AppResources.Bad);
-                    body += Enter + "THL: " + (App.FlueAppSystem.ColorValidThvtvh130200 == Color.LimeGreen ? AppResources.Good : AppResources.Bad);
+                    body += Enter + "TVH: " + (App.FlueAppSystem.ColorValidTvhThl130200 == Color.LimeGreen ? AppResources.Good : AppResources.Bad);
+                    body += Enter + "THL: " + (App.FlueAppSystem.ColorValidTvhThl130200 == Color.LimeGreen ? AppResources.Good : AppResources.Bad);
                     body += Enter;
                     body += AppResources.RestrictorSize + ": " + App.FlueAppSystem.RestrictorValue130200 + Enter;
                     body += AppResources.Hint + ": " + App.FlueAppSystem.ResultText130200 + Enter;

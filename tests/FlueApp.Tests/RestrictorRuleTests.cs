@@ -65,7 +65,7 @@ namespace FlueApp.Tests
 
             Assert.Equal("3", _vm.RestrictorValue100150);
             Assert.Null(_vm.ResultText100150);
-            Assert.True(_vm.IsValidThvtvh100150);
+            Assert.True(_vm.IsValidTvhThl100150);
 
             _vm.SelectedSystem = OneCell("3.40", "0.1");
             Assert.Equal(AppResources.Hint40, _vm.ResultText100150);
@@ -81,7 +81,7 @@ namespace FlueApp.Tests
 
             _vm.SelectedHF = 0;
             _vm.SelectedTVH = 1;
-            Assert.False(_vm.IsValidThvtvh130200);
+            Assert.False(_vm.IsValidTvhThl130200);
             _vm.Systems.Clear();
             _vm.Systems.Add(_vm.SelectedSystem);
             Assert.Empty(_vm.GetMatchingFireplaces(FlueAppSystemsVM.PipeType.all));

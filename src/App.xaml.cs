@@ -23,12 +23,10 @@ namespace FlueApp
 
         public App()
         {
-            var textSelectWhenEmpty = new TextSelectWhenEmpty();
             // Dictionary Add throws on a duplicate key. These registrations must run once per
             // Application.
-            Current.Resources.Add("TextSelectWhenEmpty", textSelectWhenEmpty);
-            var isEnumEqual = new IsEnumEqual();
-            Current.Resources.Add("IsEnumEqual", isEnumEqual);
+            Current.Resources.Add("TextSelectWhenEmpty", new TextSelectWhenEmpty());
+            Current.Resources.Add("IsEnumEqual", new IsEnumEqual());
 
             {
                 // Android needs "file#family", iOS the PostScript name, and UWP an asset path plus

@@ -14,7 +14,7 @@ namespace FlueApp.Helpers
         const string ResourceId = "FlueApp.Lang.AppResources";
 
         static readonly Lazy<ResourceManager> resMgr = new Lazy<ResourceManager>(() =>
-                new ResourceManager(ResourceId, IntrospectionExtensions.GetTypeInfo(typeof(TranslateExtension)).Assembly));
+                new ResourceManager(ResourceId, typeof(TranslateExtension).GetTypeInfo().Assembly));
 
         readonly CultureInfo ci;
 

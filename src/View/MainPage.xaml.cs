@@ -100,9 +100,9 @@ namespace FlueApp.View
             else
             {
 
-                // With the switch off, only fireplaces whose ProductLifeCycle is 1 are listed;
-                // switching it on lists every system.
-                page = new SelectionPage(new ObservableCollection<SelectionModel>(App.FlueAppSystem.Systems.Where(x => x.ProductLifeCycle == 1).Select(x => new
+                // With the switch off, only fireplaces whose ProductLifeCycle is InProduction are
+                // listed; switching it on lists every system.
+                page = new SelectionPage(new ObservableCollection<SelectionModel>(App.FlueAppSystem.Systems.Where(x => x.ProductLifeCycle == (int)FlueAppSystemModel.ProductLifeCycles.InProduction).Select(x => new
                     SelectionModel { Name = x.Name }))
                     , selectCommand)
                 { Title = AppResources.SelectFireplace };
@@ -143,7 +143,7 @@ namespace FlueApp.View
             System.Collections.Generic.ICollection<String> matchingFireplaces = App.FlueAppSystem.GetMatchingFireplaces(pt);
 
             await Navigation.PushAsync(new SelectionPage(new ObservableCollection<SelectionModel>(matchingFireplaces.Select(x => new
-                    SelectionModel { Name = x.ToString() }))
+                    SelectionModel { Name = x }))
                     , selectCommand,pipeTypeString)
             { Title = AppResources.MatchingFireplaces });
 
@@ -152,9 +152,7 @@ namespace FlueApp.View
 
         private async void LanguageButtonClicked(object sender, System.EventArgs e)
         {
-            var page = new Languages();
-         
-            await Navigation.PushAsync(page);
+            await Navigation.PushAsync(new Languages());
         }
     }
 }

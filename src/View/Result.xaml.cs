@@ -36,19 +36,19 @@ namespace FlueApp.View
 			switch (App.FlueAppSystem.SelectedSystem.FlueAdjustment)
 			{
 				case FlueApp.Model.FlueAdjustment.StuwWaardeHorizontalWide:
-					page = new InfoThrustValueHorizontalWide() { };
+					page = new InfoThrustValueHorizontalWide();
 					break;
 
 				case FlueApp.Model.FlueAdjustment.StuwWaardeVerticalWide:
-					page = new InfoThrustValueVerticalWide() { };
+					page = new InfoThrustValueVerticalWide();
 					break;
 
 				case FlueApp.Model.FlueAdjustment.StuwWaardeCeilingPlateWide:
-					page = new InfoThrustValueCeilingPlateWide() { };
+					page = new InfoThrustValueCeilingPlateWide();
 					break;
 
 				case FlueApp.Model.FlueAdjustment.StuwWaardeVerticalSlide:
-					page = new InfoThrustValueVerticalSlide() { };
+					page = new InfoThrustValueVerticalSlide();
 					break;
 
 				// Adjustments without an explanation page open nothing.

@@ -195,12 +195,12 @@ namespace FlueApp.ViewModel
         }
 
         /// <summary>
-        /// Only systems with ProductLifeCycle 1 are listed. For "all", a system matches when either
-        /// pipe diameter is valid.
+        /// Only systems with ProductLifeCycle InProduction are listed. For "all", a system matches
+        /// when either pipe diameter is valid.
         /// </summary>
         private bool MatchingFireplace(FlueAppSystemModel model, PipeType type)
         {
-            if (model.ProductLifeCycle != 1)
+            if (model.ProductLifeCycle != (int)FlueAppSystemModel.ProductLifeCycles.InProduction)
             {
                 return false;
             }
@@ -483,7 +483,7 @@ namespace FlueApp.ViewModel
             // it. Only one remark is ever shown.
             if (!result.ValidCombinationTVHTHL)
             {
-                result.Remark = $"{AppResources.RemarkCombNotPossible}";
+                result.Remark = AppResources.RemarkCombNotPossible;
             }
 
             return result;
@@ -653,7 +653,7 @@ namespace FlueApp.ViewModel
             }
         }
 
-        private double _selectedBends4530 { get; set; }
+        private double _selectedBends4530;
         public double SelectedBends4530
         {
             get => _selectedBends4530;

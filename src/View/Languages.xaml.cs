@@ -19,11 +19,11 @@ namespace  FlueApp.View
             // FlueAppSystemsVM.
             if (sender is ViewCell vc)
             {
-                if (BindingContext is ViewModel.FlueAppSystemsVM VM)
+                if (BindingContext is ViewModel.FlueAppSystemsVM vm)
                 {
                     // StyleId holds the row's x:Name, e.g. "de", so renaming a ViewCell changes
                     // the stored culture code.
-                    VM.CultureName = vc.StyleId;
+                    vm.CultureName = vc.StyleId;
                     await App.Current.MainPage.Navigation.PopAsync();
                     App.Refresh();
                 }

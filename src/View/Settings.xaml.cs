@@ -1,8 +1,8 @@
-#pragma warning disable 1591
+using Xamarin.Forms.Xaml;
 
 namespace FlueApp.View {
-    [Xamarin.Forms.Xaml.XamlCompilationAttribute(Xamarin.Forms.Xaml.XamlCompilationOptions.Compile)]
-    public partial class Settings : FlueApp.View.BasePage {
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class Settings : BasePage {
         
         public Settings() {
             InitializeComponent();

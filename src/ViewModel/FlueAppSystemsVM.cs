@@ -211,11 +211,11 @@ namespace FlueApp.ViewModel
                         return false;
                     break;
                 case PipeType.p130200:
-                    if (!ValidateTotal130200(model))
+                    if (!IsValidTotal130200(model))
                         return false;
                     break;
                 case PipeType.all:
-                    if (!IsValidTotal100150(model) && !ValidateTotal130200(model))
+                    if (!IsValidTotal100150(model) && !IsValidTotal130200(model))
                         return false;
                     break;
                 default:
@@ -368,7 +368,7 @@ namespace FlueApp.ViewModel
             {
                 var restrictor = GetRestrictor(SelectedSystem.Table2, SelectedSystem.Table2Header);
                 // An STL of -1 means this check passes whatever SelectedSTL is.
-                // ValidateTotal130200 has no such exception, so the total can fail while this
+                // IsValidTotal130200 has no such exception, so the total can fail while this
                 // indicator passes.
                 return SelectedSTL >= restrictor.STL ||
                     restrictor.STL == -1;
@@ -377,7 +377,7 @@ namespace FlueApp.ViewModel
         public string RestrictorValue130200 => GetRestrictor(SelectedSystem.Table2, SelectedSystem.Table2Header)
             .RestrictorValue;
 
-        private bool ValidateTotal130200(FlueAppSystemModel model)
+        private bool IsValidTotal130200(FlueAppSystemModel model)
         {
             var restrictor = GetRestrictor(model.Table2, model.Table2Header);
 
@@ -387,7 +387,7 @@ namespace FlueApp.ViewModel
         {
             get
             {
-                if (!ValidateTotal130200(SelectedSystem))
+                if (!IsValidTotal130200(SelectedSystem))
                 {
                     return Color.Red;
                 }
@@ -396,7 +396,7 @@ namespace FlueApp.ViewModel
         }
 
         public string ResultText130200 => GetRestrictor(SelectedSystem.Table2, SelectedSystem.Table2Header).Hint;
-        public string ValidTotal130200 => ValidateTotal130200(SelectedSystem) ?
+        public string ValidTotal130200 => IsValidTotal130200(SelectedSystem) ?
             ValidEmoji : InvalidEmoji;
         public string ValidStl130200 => IsValidStl130200 ?
             $"{ValidEmoji} STL" : $"{InvalidEmoji} STL";
